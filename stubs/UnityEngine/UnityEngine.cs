@@ -112,7 +112,6 @@ public struct Vector3 {
 	public static Vector3 up => new Vector3(0, 1, 0);
 	public Vector3 normalized => this * (1 / MathF.Sqrt(x * x + y * y + z * z));
 
-	public static Vector3 Cross(Vector3 a, Vector3 b) => new Vector3(a.y * b.z - a.z * b.y, a.z * b.x - a.x * b.z, a.x * b.y - a.y * b.x);
 	public static Vector3 operator +(Vector3 a, Vector3 b) => new Vector3(a.x + b.x, a.y + b.y, a.z + b.z);
 	public static Vector3 operator *(Vector3 a, float d) => new Vector3(a.x * d, a.y * d, a.z * d);
 }
@@ -135,10 +134,13 @@ public struct Quaternion {
 		return new Quaternion(a.x * sin, a.y * sin, a.z * sin, MathF.Cos(half));
 	}
 
+	/// <summary>Turns the vector, worked out in double and divided by the quaternion's length, so that a quarter
+	/// turn moves whole units.</summary>
 	public static Vector3 operator *(Quaternion q, Vector3 v) {
-		var u = new Vector3(q.x, q.y, q.z);
-		var t = Vector3.Cross(u, v) * 2;
-		return v + t * q.w + Vector3.Cross(u, t);
+		double x = q.x, y = q.y, z = q.z, w = q.w, squaredLength = x * x + y * y + z * z + w * w;
+		double dot = 2 * (x * v.x + y * v.y + z * v.z), scale = w * w - (x * x + y * y + z * z);
+		double cx = 2 * w * (y * v.z - z * v.y), cy = 2 * w * (z * v.x - x * v.z), cz = 2 * w * (x * v.y - y * v.x);
+		return new Vector3((float)((scale * v.x + dot * x + cx) / squaredLength), (float)((scale * v.y + dot * y + cy) / squaredLength), (float)((scale * v.z + dot * z + cz) / squaredLength));
 	}
 }
 
