@@ -137,8 +137,8 @@ public struct Quaternion {
 	/// <summary>Turns the vector, worked out in double and divided by the quaternion's length, so that a quarter
 	/// turn moves whole units.</summary>
 	public static Vector3 operator *(Quaternion q, Vector3 v) {
-		double x = q.x, y = q.y, z = q.z, w = q.w, squaredLength = x * x + y * y + z * z + w * w;
-		double dot = 2 * (x * v.x + y * v.y + z * v.z), scale = w * w - (x * x + y * y + z * z);
+		double x = q.x, y = q.y, z = q.z, w = q.w, axisSquared = x * x + y * y + z * z;
+		double squaredLength = axisSquared + w * w, scale = w * w - axisSquared, dot = 2 * (x * v.x + y * v.y + z * v.z);
 		double cx = 2 * w * (y * v.z - z * v.y), cy = 2 * w * (z * v.x - x * v.z), cz = 2 * w * (x * v.y - y * v.x);
 		return new Vector3((float)((scale * v.x + dot * x + cx) / squaredLength), (float)((scale * v.y + dot * y + cy) / squaredLength), (float)((scale * v.z + dot * z + cz) / squaredLength));
 	}
