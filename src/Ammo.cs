@@ -8,6 +8,8 @@ public class Ammo : MonoBehaviour {
 	// textures utilisees pour l'indicateur  		
 	public Texture2D ammoImg;
 	public Texture2D notAmmoImg;
+	// capteur dans la zone, tenu par les triggers
+	bool sensorInside;
 	
 	// Use this for initialization
 	void Start () {
@@ -16,7 +18,12 @@ public class Ammo : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
-		
+		// clic lu a chaque image, et non au pas physique de OnTriggerStay
+		if (sensorInside && Input.GetMouseButtonDown(2)) {
+			// Refills to the full per-level size rather than adding, so a partial magazine is
+			// simply topped up.
+			Game.snowBallMagazine = Game.snowBallLvl;
+		}
 	}
 	
 	void OnTriggerEnter(Collider other) {
@@ -34,6 +41,7 @@ public class Ammo : MonoBehaviour {
 		
 		if (other.name == "cameraSensor") {
 			Game.ammoZone = notAmmoImg;	
+			sensorInside = false;
 			Debug.Log ("Sortie");
 		}
 	}
@@ -41,11 +49,7 @@ public class Ammo : MonoBehaviour {
 	void OnTriggerStay (Collider other){
 		
 		if (other.name == "cameraSensor") {
-			if(Input.GetMouseButtonDown(2)){
-				// Refills to the full per-level size rather than adding, so a partial magazine is
-				// simply topped up.
-				Game.snowBallMagazine = Game.snowBallLvl;
-			}
+			sensorInside = true;
 		}
 	}
 }
