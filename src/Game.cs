@@ -308,6 +308,8 @@ public class Game : MonoBehaviour {
 				fire.rigidbody.AddForce (ray.direction * 5000);
 			
 				snowBallMagazine--;
+				// le dernier tir qui vide le chargeur fixe le debut du clignotement
+				clignStart = Time.time;
 			
 			}
 
@@ -369,9 +371,8 @@ public class Game : MonoBehaviour {
 		
 		// clignotement pour reload
 		if (snowBallMagazine == 0) {
-			// Reset every frame, so the 10 s limit never expires; the blink only depends on the
-			// next test. Time*3 % 2 < 1 shows the image for 1/3 s out of every 2/3 s.
-			clignStart = Time.time;
+			// Blinks for 10 s from the throw that emptied the magazine. Time*3 % 2 < 1 shows the
+			// image for 1/3 s out of every 2/3 s.
 			if ((Time.time < clignStart + 10) && (Time.time*3%2<1)) {
 				GUI.DrawTexture (new Rect (Screen.width / 2 - 75, Screen.height / 2 - 75, 150, 150), reloadImg);
 			}
