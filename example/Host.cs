@@ -85,6 +85,8 @@ public class Host {
 		case "enter":
 		case "exit":
 			var pair = (GameObject.Find(words[1]), GameObject.Find(words[2]));
+			// As in the engine, only objects in the scene with a Collider touch.
+			if (pair.Item1?.GetComponent<Collider>() == null || pair.Item2?.GetComponent<Collider>() == null) break;
 			bool enter = words[0] == "enter";
 			if (enter) touching.Add(pair);
 			else touching.Remove(pair);

@@ -109,6 +109,8 @@ public class GameTests {
 		Assert.Equal(2, Count("cible(Clone)"));
 		Assert.Equal(0, Count("snowBall(Clone)"));
 		Assert.Equal(1, Count("explose(Clone)"));
+		// No snowball is left in the scene, so nothing touches the targets.
+		Assert.StartsWith("Cibles : 1 / 3", Play("enter snowBall(Clone) cible(Clone)"));
 	}
 
 	[Fact]
