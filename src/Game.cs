@@ -68,7 +68,7 @@ public class Game : MonoBehaviour {
 	void Update () {
 		switch (state){
 		case "init":
-			UpadateInit();
+			UpdateInit();
 			break;
 		case "GamePart":
 			UpdateGamePart();
@@ -225,7 +225,7 @@ public class Game : MonoBehaviour {
 	}
 	
 	// initialisation des variables dans un niveau
-	void UpadateInit(){
+	void UpdateInit(){
 		// Reset before the level builders, which recount it from the list of spawned objects.
 		hitToReach = 0;
 		
