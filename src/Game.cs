@@ -99,8 +99,8 @@ public class Game : MonoBehaviour {
 		case "win":
 			OnGUIWin();
 			break;
-		case "loose":
-			OnGUILoose();
+		case "lose":
+			OnGUILose();
 			break;
 		}
 	}
@@ -334,7 +334,7 @@ public class Game : MonoBehaviour {
 			DestroyAll();
 			listOfInstanciedObjects.Clear();
 			gameObject.transform.position = new Vector3(gameObject.transform.position.x, gameObject.transform.position.y, posIni);
-			state = "loose";
+			state = "lose";
 		} else {
 			// si toutes les cibles sont detectees, reinitialise les position, detruit les instanciations et gagne
 			if (hitDetected == hitToReach) {
@@ -430,7 +430,7 @@ public class Game : MonoBehaviour {
 	}
 	
 	// fenetre de defaite
-	void OnGUILoose(){
+	void OnGUILose(){
 		GUI.contentColor	= Color.black;
 		
 		//affichage du texte
